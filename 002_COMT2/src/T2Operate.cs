@@ -1107,7 +1107,7 @@ namespace COM.T2
             res.Append('{');
             for (int i = 0; i < keys.Count; i++)
             {
-                res.Append(string.Format("\"{0}\":\"{1}\",", EscapeJsonString(keys[i]), EscapeJsonString(Convert.ToString(values[i]))));
+                res.Append(string.Format("{0}\"{1}\":\"{2}\"", i == 0 ? "" : ",", EscapeJsonString(keys[i]), EscapeJsonString(Convert.ToString(values[i]))));
             }
             res.Append('}');
             return res.ToString();
