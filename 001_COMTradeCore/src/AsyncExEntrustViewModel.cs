@@ -48,13 +48,12 @@ namespace COM.TradeCore
         public decimal UpPrice
         {
             get { return upprice; }
-            // No change notification is raised, so a bound view does not see updates made after
-            // binding.
             set
             {
                 if (upprice != value)
                 {
                     upprice = value;
+                    OnPropertyChanged("UpPrice");
                 }
             }
         }
@@ -67,6 +66,7 @@ namespace COM.TradeCore
                 if (downPrice != value)
                 {
                     downPrice = value;
+                    OnPropertyChanged("DownPrice");
                 }
             }
         }

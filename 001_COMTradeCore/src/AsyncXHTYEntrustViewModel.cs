@@ -135,12 +135,12 @@ namespace COM.TradeCore
         public int StepAmount
         {
             get { return stepAmount; }
-            // No change notification is raised here, unlike StepPrice.
             set
             {
                 if (stepAmount != value)
                 {
                     stepAmount = value;
+                    OnPropertyChanged("StepAmount");
                 }
             }
         }

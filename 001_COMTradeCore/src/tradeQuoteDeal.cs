@@ -44,10 +44,8 @@ namespace COM.TradeCore
                         break;
                     }
             }
-            // CurStock stays null when no stock matches, and the following ProdCode access then
-            // throws.
             Database.QuoteStock = CurStock;
-            if (Database.QuoteStock.ProdCode != "")
+            if (Database.QuoteStock != null && Database.QuoteStock.ProdCode != "")
             {
                 LayoutOperation.CurLayout.CurPanelId = Convert.ToInt32(LayoutOperation.PANELTYPE.FENSHI);
                 // Plugin id 1003 is paired with the intraday panel type set on the line above.
