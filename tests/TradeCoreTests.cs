@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using COM.Layout;
 using COM.Model;
 using COM.TradeCore;
@@ -121,10 +122,10 @@ namespace COM.Tests
         }
 
         [Fact]
-        public void Multi_strategy_send_runs_the_sender_and_clear_follows_the_settings()
+        public async Task Multi_strategy_send_runs_the_sender_and_clear_follows_the_settings()
         {
             OrderScreen screen = new OrderScreen { Price = 10.5m, Amount = 100 };
-            SingleTradeCore.SendMultyEntrust(screen).Wait();
+            await SingleTradeCore.SendMultyEntrust(screen);
             Assert.Equal(1, screen.Sent);
 
             try
