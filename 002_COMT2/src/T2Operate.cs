@@ -115,17 +115,20 @@ namespace COM.T2
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.ContentLength = 0;
                 request.CookieContainer = new CookieContainer();
-                // ContentLength is 0, so nothing is written. Opening the request stream only
-                // satisfies the POST protocol before GetResponse.
-                request.GetRequestStream().Write(new byte[0], 0, 0);
+                // ContentLength is 0, so nothing is written. Opening (and closing) the request stream
+                // only satisfies the POST protocol before GetResponse.
+                using (Stream requestStream = request.GetRequestStream())
+                    requestStream.Write(new byte[0], 0, 0);
                 request.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0; QQWubi 133; SLCC2; .NET CLR 2.0.50727; .NET CLR 3.5.30729; .NET CLR 3.0.30729; Media Center PC 6.0; CIBA; InfoPath.2)";
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                StreamReader sr = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("GB2312"));
-                string result = sr.ReadToEnd();
-                sr.Close();
-                request.Abort();
-                response.Close();
-                return Regex.Match(result, @"[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}").ToString();
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader sr = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("GB2312")))
+                {
+                    string result = sr.ReadToEnd();
+                    sr.Close();
+                    request.Abort();
+                    response.Close();
+                    return Regex.Match(result, @"[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}").ToString();
+                }
             }
             catch (Exception ex)
             {
@@ -504,6 +507,7 @@ namespace COM.T2
                     // The user id is sent with a trailing comma, e.g. "123" becomes "123,".
                     List<object> listValue = new List<object>() { startDate, endDate, GlobalData.UserId + ",", GlobalData.MarketId, noticeType, pageSize, pageNo };
                     UcfContext.T2.AsyncGetDataTable(esbMsg, callback, keys, listValue);
+                    bRet = true;
                 }
                 catch (T2Exception t2ex)
                 {
@@ -544,6 +548,7 @@ namespace COM.T2
                     List<string> keys = new List<string>() { "user_id", "read_status", "create_date" };
                     List<object> listValue = new List<object>() { GlobalData.UserId, readStatus, GlobalData.GMTDate };
                     UcfContext.T2.AsyncGetDataTable(esbMsg, callback, keys, listValue);
+                    bRet = true;
                 }
                 catch (T2Exception t2ex)
                 {
@@ -628,6 +633,7 @@ namespace COM.T2
                     List<string> keys = T2FuncPara.GetT2Para(funcID);
                     List<object> listValue = new List<object>() { code };
                     UcfContext.T2.AsyncGetDataTable(esbMsg, callback, keys, listValue);
+                    bRet = true;
                 }
                 catch (T2Exception t2ex)
                 {
@@ -997,6 +1003,7 @@ namespace COM.T2
             }
             catch (Exception ex)
             {
+                t2ex = new T2Exception(ex.Message);
                 UcfContext.LogError("funcID=" + funcID + ex);
             }
             finally
@@ -1050,8 +1057,8 @@ namespace COM.T2
             catch (T2Exception ex)
             {
                 t2ex = ex;
-                // esbMsg can still be null here if GetT2Esbmsg itself threw.
-                errofInfo = GetErrorInfo(esbMsg);
+                // esbMsg is still null if GetT2Esbmsg itself threw; the exception's text is used then.
+                errofInfo = esbMsg == null ? ex.ErrorInfo : GetErrorInfo(esbMsg);
                 UcfContext.LogError(ex.ToString());
             }
             catch (Exception ex)
