@@ -91,7 +91,7 @@ namespace COM.TradeCore
         {
             if (string.IsNullOrEmpty(this.StockCode))
             {
-                result = result = IniOperate.GetContentStr(CNResource.LstTipBase, "CodeNotInput");
+                result = IniOperate.GetContentStr(CNResource.LstTipBase, "CodeNotInput");
                 return false;
             }
             return true;
