@@ -214,7 +214,7 @@ namespace COM.T2
                     UcfContext.LogInfo(TradeHelper.GetTradeInfoStr(funcID, "Login", keys, logValue));
                     // Blocks for up to 10000 ms.
                     tb = UcfContext.T2.GetDataTable(esbMsg, keys, _listValue, null, 10000);
-                    if (tb == null || (tb != null && tb.Rows.Count == 0))
+                    if (tb == null || tb.Rows.Count == 0)
                     {
                         result = EirtConfig.T2ReturnNull;
                     }
@@ -376,8 +376,7 @@ namespace COM.T2
                     esbMsg.SystemNo = 2;
                     List<string> keys = T2FuncPara.GetT2Para(func);
                     List<object> listValue = new List<object>() { GlobalData.Account, GlobalData.ClientIP, "7", GlobalData.UserId };
-                    List<object> listLog = new List<object>() { GlobalData.Account, GlobalData.ClientIP, "7", GlobalData.UserId };
-                    UcfContext.LogInfo(TradeHelper.GetTradeInfoStr(func, "ExitClient", keys, listLog));
+                    UcfContext.LogInfo(TradeHelper.GetTradeInfoStr(func, "ExitClient", keys, listValue));
                     UcfContext.T2.AsyncGetDataTable(esbMsg, null, keys, listValue);
                 }
                 catch (T2Exception t2ex)
@@ -455,10 +454,8 @@ namespace COM.T2
                     esbMsg.SystemNo = 2;
                     List<string> keys = new List<string>() { "user_id", "notices" };
                     List<object> listValue = new List<object>() { GlobalData.UserId, notices };
-                    List<object> listLog = new List<object>() { GlobalData.UserId, notices };
-                    UcfContext.LogInfo(TradeHelper.GetTradeInfoStr(func, "ReadNotice", keys, listLog));
-                    DataTable dt = null;
-                    dt = UcfContext.T2.GetDataTable(esbMsg, keys, listValue, null, 10000);
+                    UcfContext.LogInfo(TradeHelper.GetTradeInfoStr(func, "ReadNotice", keys, listValue));
+                    UcfContext.T2.GetDataTable(esbMsg, keys, listValue, null, 10000);
                 }
                 catch (T2Exception t2ex)
                 {
@@ -993,8 +990,6 @@ namespace COM.T2
                 }
                 UcfContext.LogInfo(logStr);
                 UcfContext.T2.AsyncGetDataTable(esbMsg, callBack, keys, values);
-                // This return still runs finally, so the message is released right after queueing.
-                return;
             }
             catch (T2Exception ex)
             {
@@ -1034,7 +1029,7 @@ namespace COM.T2
         /// 传入值时 逻辑优先用这个来写日志,keys的个数为values的二倍
         /// 奇数位为参数,偶数位为对应参数的值
         /// </param>
-        public static DataTable SyncSendT2(int funcID, string userFor, List<string> keys, List<object> values, ref T2Exception t2ex, ref string errofInfo, IList<object> logValues = null, int timeout = 10000)
+        public static DataTable SyncSendT2(int funcID, string userFor, List<string> keys, List<object> values, ref T2Exception t2ex, ref string errorInfo, IList<object> logValues = null, int timeout = 10000)
         {
             IT2ESBMessage esbMsg = null;
             DataTable result = null;
@@ -1058,7 +1053,7 @@ namespace COM.T2
             {
                 t2ex = ex;
                 // esbMsg is still null if GetT2Esbmsg itself threw; the exception's text is used then.
-                errofInfo = esbMsg == null ? ex.ErrorInfo : GetErrorInfo(esbMsg);
+                errorInfo = esbMsg == null ? ex.ErrorInfo : GetErrorInfo(esbMsg);
                 UcfContext.LogError(ex.ToString());
             }
             catch (Exception ex)
@@ -1084,10 +1079,10 @@ namespace COM.T2
             {
                 // A null error_info would throw here, since Split is called on it directly.
                 string realErrorInfo = unpack.GetStr("error_info");
-                string[] test = realErrorInfo.Split(']');
-                if (test.Length >= 3) //标准格式
+                string[] parts = realErrorInfo.Split(']');
+                if (parts.Length >= 3) //标准格式
                 {
-                    errorInfo = test[1].Substring(1);
+                    errorInfo = parts[1].Substring(1);
                 }
                 else
                 {
